@@ -46,9 +46,6 @@ public class ArmsAnimations : MonoBehaviour {
 		if(animation.isPlaying && animation[animationSequence[anmIndex].name].time >= animation[animationSequence[anmIndex].name].length)
 		{
 			animation.Stop();
-			// Resetting to -1 means the reset block below sees anmIndex > -1 false and skips it
-			// this frame.
-			anmIndex = -1;
 		}
 		
 		//Check to see if the animation is finished playing, and reset stuff.
@@ -63,6 +60,7 @@ public class ArmsAnimations : MonoBehaviour {
 			{
 				gameObject.SetActiveRecursively(false);
 			}
+			anmIndex = -1;
 		}
 	}
 }

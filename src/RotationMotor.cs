@@ -117,11 +117,10 @@ public class RotationMotor : MonoBehaviour {
 			if (axes == rotationAxes.MouseXAndY)
 			{
 				rotationX += Input.GetAxis("Mouse X") * sensitivityX;
-				// In this mode rotationY is never clamped, so the pitch limits apply only to
-				// MouseY mode.
 				rotationY += (1-2*invertAxis) * Input.GetAxis("Mouse Y") * sensitivityY;
 				
 				rotationX = ClampAngle (rotationX, minimumX, maximumX);
+				rotationY = ClampAngle (rotationY, minimumY, maximumY);
 
 				xQuaternion = Quaternion.AngleAxis (rotationX, Vector3.up);
 				yQuaternion = Quaternion.AngleAxis (rotationY, Vector3.left);
@@ -175,7 +174,7 @@ public class RotationMotor : MonoBehaviour {
 					{
 						if(soundFootsteps == true)
 						{
-							audio.PlayOneShot(footsteps[0], 0.25f);
+							audio.PlayOneShot(footsteps[1], 0.25f);
 							soundFootsteps = false;
 							StartCoroutine(FootStepSound());
 						}
