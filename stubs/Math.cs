@@ -93,7 +93,7 @@ namespace UnityEngine
 			{
 				Vector3 f = this * Vector3.forward, r = this * Vector3.right, u = this * Vector3.up;
 				float ex = MathF.Asin(Mathf.Clamp(-f.y, -1f, 1f));
-				bool locked = MathF.Cos(ex) < 1e-4f;
+				bool locked = MathF.Abs(f.y) > 0.9999f;
 				float ey = locked ? MathF.Atan2(-r.z, r.x) : MathF.Atan2(f.x, f.z);
 				float ez = locked ? 0f : MathF.Atan2(r.y, u.y);
 				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
