@@ -45,7 +45,6 @@ namespace UnityEngine
 	public struct Resolution
 	{
 		public int width, height;
-		public override string ToString() { return width + "x" + height; }
 	}
 
 	public static class Screen

@@ -27,7 +27,7 @@ public abstract class GameTest
 			PlayerPrefs.path = Path.GetTempFileName();
 			File.WriteAllText(PlayerPrefs.path, prefs);
 		}
-		else PlayerPrefs.path = PlayerPrefs.path;
+		else PlayerPrefs.path = PlayerPrefs.path;    // read anew, as a new run would
 		Engine.trace = trace.Add;
 		Scenes.Start(level);
 	}
