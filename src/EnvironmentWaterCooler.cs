@@ -36,8 +36,8 @@ public class EnvironmentWaterCooler : MonoBehaviour
         // canPlaySound stops overlapping sounds when the cooler is toggled again during a puff.
         if (canPlaySound) { audio.PlayOneShot(sound); canPlaySound = false; }
         
-        // Every toggle starts its own timer, so an earlier timer can stop emission before a later
-        // toggle's 1.5 seconds are up.
+        // Each toggle restarts the timer, so a puff lasts 1.5 seconds from the latest toggle.
+        StopAllCoroutines();
         StartCoroutine(SetParticleSystem());
     }
 }

@@ -57,10 +57,8 @@ public class PlayerMove : MonoBehaviour {
 		if(isSeatedInChair){
 			// Keeps lerping toward the chair every frame until both x and z match it exactly; a
 			// lerp only closes in, so this may keep running while seated.
-			if(transform.position.x != myChair.transform.position.x){
-				if(transform.position.z != myChair.transform.position.z){
-					SitDown(sitSpeed);
-				}
+			if(transform.position.x != myChair.transform.position.x || transform.position.z != myChair.transform.position.z){
+				SitDown(sitSpeed);
 			}
 		}
 		
@@ -69,9 +67,8 @@ public class PlayerMove : MonoBehaviour {
 		
 			if(Input.GetKeyUp("space") && !Init.cutScene && Camera.main.gameObject.GetComponent<GUITerminal>() == null)
 			{
-				// Standing needs both x and z to differ from the saved spot, which the seated
-				// position normally does.
-				if(transform.position.x != myLastPosition.x && transform.position.z != myLastPosition.z)
+				// Standing needs the seated position to differ from the saved spot.
+				if(transform.position.x != myLastPosition.x || transform.position.z != myLastPosition.z)
 				{
 					StandUp();
 				}
@@ -83,8 +80,7 @@ public class PlayerMove : MonoBehaviour {
  		{
 			RaycastHit hit;
 					
-			// Only a hit on layer 15 within 20 units updates the flag; with no hit the flag keeps
-			// its last value.
+			// Only a hit on the widow, on layer 15 within 20 units, sets the flag.
 			if (Physics.Raycast(transform.position, Camera.main.transform.forward, out hit, 20, layerMask) && initObj.widowInstance != null)
 			{
 				if(hit.transform == initObj.widowInstance.transform)
@@ -95,7 +91,11 @@ public class PlayerMove : MonoBehaviour {
 				{
 					Camera.main.GetComponent<Init>().widowIsInView = false;
 				}
-			}			
+			}
+			else
+			{
+				Camera.main.GetComponent<Init>().widowIsInView = false;
+			}
 		}
 		
 		// Walking is blocked during cut scenes, sitting, sequences, game over and any hiding
@@ -117,8 +117,7 @@ public class PlayerMove : MonoBehaviour {
 				sprint = true;
 			}
 		
-			// Later checks overwrite movement, so A or D alone wins over W or S; movement2 is set
-			// but not applied.
+			// W or S sets movement, and A or D with them sets movement2; A or D alone sets movement.
 			if (Input.GetKey(KeyCode.W))
 			{
 				movement = Vector3.forward;
@@ -165,17 +164,17 @@ public class PlayerMove : MonoBehaviour {
 				}
 			} 
 	 
-			if(Input.GetKey(KeyCode.A))
+			if(Input.GetKey(KeyCode.A) && movement2 == Vector3.zero)
 			{
 				movement = Vector3.left;																	  
 			}	
 	 
-			if(Input.GetKey(KeyCode.D))
+			if(Input.GetKey(KeyCode.D) && movement2 == Vector3.zero)
 			{
 				movement = -Vector3.left;
 			} 
 	 
-			movement = transform.TransformDirection(movement);
+			movement = transform.TransformDirection(movement + movement2);
 			// SimpleMove applies gravity and takes speed in units per second, so no Time.deltaTime
 			// here.
 			controller.SimpleMove(movement*speed);

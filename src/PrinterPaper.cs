@@ -24,7 +24,7 @@ public class PrinterPaper : MonoBehaviour
         printSpeed = 0.1f;
 
         // Generate a random bend position on the paper.
-        target = Quaternion.Euler(292f, Random.Range(79, 80), Random.Range(273.5f, 275f));
+        target = Quaternion.Euler(292f, Random.Range(79f, 80f), Random.Range(273.5f, 275f));
     }
 
     // Update is called once per frame

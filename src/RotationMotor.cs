@@ -142,10 +142,10 @@ public class RotationMotor : MonoBehaviour {
 			else
 			{
 				rotationY += (1-2*invertAxis) * Input.GetAxis("Mouse Y") * sensitivityY;
-				// The bob is added after clamping, so it builds into rotationY each frame.
-				rotationY = ClampAngle (rotationY, minimumY, maximumY) + viewBobZ;
+				// The bob is added to the view only, so it does not build into rotationY.
+				rotationY = ClampAngle (rotationY, minimumY, maximumY);
 				
-				Quaternion yQuaternion = Quaternion.AngleAxis (rotationY, Vector3.left);
+				Quaternion yQuaternion = Quaternion.AngleAxis (rotationY + viewBobZ, Vector3.left);
 
 				transform.localRotation = originalRotation * yQuaternion;
 			}

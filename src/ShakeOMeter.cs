@@ -62,9 +62,8 @@ public class ShakeOMeter : MonoBehaviour
             else { viewHasChanged = false; }
         }
         
-        // A new coroutine is started every frame this holds, so many queued switches to unrelated
-        // can finish at different times.
-        if (viewHasChanged && isRelaxed) { StartCoroutine(SetRelaxation(false, 3f)); }
+        // safeRelaxation keeps to one pending switch to unrelaxed; it clears once that switch lands.
+        if (viewHasChanged && isRelaxed && !safeRelaxation) { safeRelaxation = true; StartCoroutine(SetRelaxation(false, 3f)); }
         
         if (!isRelaxed)
         {

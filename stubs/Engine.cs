@@ -20,7 +20,7 @@ namespace UnityEngine
 
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static int frame;
-		class Timer { public MonoBehaviour owner; public float due; public int frame; public Action run; }
+		class Timer { public MonoBehaviour owner; public float due; public int frame; public Action run; public bool coroutine; }
 		static List<Timer> timers = new List<Timer>();
 		static List<Event> events = new List<Event>();
 		static Vector2 pointer;
@@ -98,10 +98,12 @@ namespace UnityEngine
 			if (!building) m.Call("Awake");
 		}
 
-		internal static void Later(MonoBehaviour owner, float delay, Action run)
+		internal static void Later(MonoBehaviour owner, float delay, Action run, bool coroutine = false)
 		{
-			timers.Add(new Timer { owner = owner, due = Time.time + delay, frame = frame, run = run });
+			timers.Add(new Timer { owner = owner, due = Time.time + delay, frame = frame, run = run, coroutine = coroutine });
 		}
+
+		internal static void StopCoroutines(MonoBehaviour owner) { timers.RemoveAll(t => t.owner == owner && t.coroutine); }
 
 		public static Type TypeNamed(string name)
 		{

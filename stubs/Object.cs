@@ -120,8 +120,11 @@ namespace UnityEngine
 		public void StartCoroutine(IEnumerator routine)
 		{
 			if (routine.MoveNext())
-				Engine.Later(this, routine.Current is WaitForSeconds w ? w.seconds : 0f, () => StartCoroutine(routine));
+				Engine.Later(this, routine.Current is WaitForSeconds w ? w.seconds : 0f, () => StartCoroutine(routine), true);
 		}
+
+		/// Drops this behaviour's waiting coroutines; Invokes stay.
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		public void Invoke(string method, float delay) { Engine.Later(this, delay, () => Call(method)); }
 

@@ -61,9 +61,13 @@ public class OfficeTests : GameTest
 		Turn(90f);
 		Do("hold a", "wait 1", "release a");
 		Assert.InRange(Obj("Player").transform.position.z, 1.97f, 2.03f);
+		// A strafe key with W goes diagonally.
+		Do("hold w", "hold a", "wait 1", "release w", "release a");
+		Assert.InRange(Obj("Player").transform.position.x, 0.97f, 1.03f);
+		Assert.InRange(Obj("Player").transform.position.z, 2.97f, 3.03f);
 
 		Do("hold \"left shift\"", "hold d", "wait 1");
-		Assert.InRange(Obj("Player").transform.position.z, -0.03f, 0.03f);
+		Assert.InRange(Obj("Player").transform.position.z, 0.97f, 1.03f);
 		Do("release \"left shift\"", "wait 1.1");
 		Assert.Equal(1f, Get<PlayerMove>("Player").speed);
 		Do("tap \"left shift\"", "wait 0.1");
@@ -183,7 +187,10 @@ public class OfficeTests : GameTest
 		Assert.False(init.widowIsInView);
 		Do("set Init.widowAppear true", "wait 0.1");
 		Assert.True(init.widowIsInView);
-		Turn(50f);
+		// Nothing in view, then something else.
+		Turn(20f);
+		Assert.False(init.widowIsInView);
+		Turn(30f);
 		Assert.False(init.widowIsInView);
 	}
 
@@ -222,7 +229,7 @@ public class OfficeTests : GameTest
 		Assert.True(Get<ParticleEmitter>("water_cooler").emit);
 		Do("wait 0.5", "click 512 384");
 		Assert.Equal(1, Heard("sound water_cooler water_cooler 1"));
-		Do("wait 1.1");
+		Do("wait 1.6");
 		Assert.False(Get<ParticleEmitter>("water_cooler").emit);
 		Do("wait 0.5", "click 512 384");
 		Assert.Equal(2, Heard("sound water_cooler water_cooler 1"));
@@ -264,6 +271,10 @@ public class OfficeTests : GameTest
 		Assert.True(fear.shakeMagnitude <= 0f);
 		Assert.Equal(ShakeOMeter.emotionLevels.Normal, fear.levelOfFrightness);
 		Assert.Equal(3f, fear.heartRate);
+
+		// Calm again 1.5 s after the last movement, and it stays so.
+		Do("mouse 1 1", "wait 2.9", "mouse 0 0", "wait 0.6", "mouse 1 1", "wait 0.5", "mouse 0 0", "wait 1.2");
+		Assert.True(fear.isRelaxed);
 	}
 
 	[Fact]
