@@ -49,8 +49,8 @@ public class GUIComponent : MonoBehaviour
             // starts closed; ToggleOptions reads this list from that button.
             optionsComponents = GameObject.FindGameObjectsWithTag("options_components");
 
-            foreach (GameObject q in optionsComponents)
-                q.SetActive(false);
+            foreach (GameObject optionsComponent in optionsComponents)
+                optionsComponent.SetActive(false);
         }
         
 
@@ -105,11 +105,11 @@ public class GUIComponent : MonoBehaviour
     {
         // The options list is read from the options button, because only that instance filled it
         // in Start.
-        GameObject panel = GameObject.Find("button_options");
+        GameObject optionsButton = GameObject.Find("button_options");
 
         // Stop weird behaviour when choosing inverted screen and apply afterwards.
-        foreach (GameObject j in panel.GetComponent<GUIComponent>().optionsComponents)    
-            j.SetActive(!j.activeInHierarchy);
+        foreach (GameObject optionsComponent in optionsButton.GetComponent<GUIComponent>().optionsComponents)    
+            optionsComponent.SetActive(!optionsComponent.activeInHierarchy);
 
         GUITitleScreen.optionsIsOpen = !GUITitleScreen.optionsIsOpen;
 
@@ -252,35 +252,33 @@ public class GUIComponent : MonoBehaviour
             case "options_checkbox_fullscreen":
                 // A checkbox is on only when its key exists and holds 1; a missing key means off.
                 thisGUITexture = (PlayerPrefs.HasKey("fullscreen") && PlayerPrefs.GetInt("fullscreen") == 1) ? checkboxTexture[1] : checkboxTexture[0];
-                GUIOptions.fullscreen = (PlayerPrefs.HasKey("fullscreen") && PlayerPrefs.GetInt("fullscreen") == 1) ? true : false;
+                GUIOptions.fullscreen = PlayerPrefs.HasKey("fullscreen") && PlayerPrefs.GetInt("fullscreen") == 1;
                 break;
 
             case "options_checkbox_halos":
                 thisGUITexture = (PlayerPrefs.HasKey("use_halos") && PlayerPrefs.GetInt("use_halos") == 1) ? checkboxTexture[1] : checkboxTexture[0];
-                GUIOptions.halos = (PlayerPrefs.HasKey("use_halos") && PlayerPrefs.GetInt("use_halos") == 1) ? true : false;
+                GUIOptions.halos = PlayerPrefs.HasKey("use_halos") && PlayerPrefs.GetInt("use_halos") == 1;
                 break;
 
             case "options_checkbox_invertmouse":
                 thisGUITexture = (PlayerPrefs.HasKey("invert_y") && PlayerPrefs.GetInt("invert_y") == 1) ? checkboxTexture[1] : checkboxTexture[0];
-                GUIOptions.invertMouse = (PlayerPrefs.HasKey("invert_y") && PlayerPrefs.GetInt("invert_y") == 1) ? true : false;
+                GUIOptions.invertMouse = PlayerPrefs.HasKey("invert_y") && PlayerPrefs.GetInt("invert_y") == 1;
                 break;
 
             case "options_checkbox_ssao":
                 thisGUITexture = (PlayerPrefs.HasKey("ssao") && PlayerPrefs.GetInt("ssao") == 1) ? checkboxTexture[1] : checkboxTexture[0];
-                GUIOptions.SSAO = (PlayerPrefs.HasKey("ssao") && PlayerPrefs.GetInt("ssao") == 1) ? true : false;
+                GUIOptions.SSAO = PlayerPrefs.HasKey("ssao") && PlayerPrefs.GetInt("ssao") == 1;
                 break;
 
             case "options_checkbox_glow":
                 thisGUITexture = (PlayerPrefs.HasKey("glow") && PlayerPrefs.GetInt("glow") == 1) ? checkboxTexture[1] : checkboxTexture[0];
-                GUIOptions.glow = (PlayerPrefs.HasKey("glow") && PlayerPrefs.GetInt("glow") == 1) ? true : false;
+                GUIOptions.glow = PlayerPrefs.HasKey("glow") && PlayerPrefs.GetInt("glow") == 1;
                 break;
         }
     }
 
     void OnGUI()
     {
-        const bool TRUE = true, FALSE = false;                      // Use constants, for readability.
-
         // Elements with applyEffect set are not drawn here at all.
         if (!applyEffect)                                           // Return if not applied.                           
         {
@@ -298,11 +296,11 @@ public class GUIComponent : MonoBehaviour
                     if (!isContained)
                     {
                         thisGUITexture = btnTexture[0];
-                        mouseOver = FALSE;
+                        mouseOver = false;
                     }   
 
                     //Check if cursor is in object boundaries
-                    else if (isContained == TRUE)
+                    else
                     {
                         thisGUITexture = btnTexture[1];
 
@@ -317,14 +315,14 @@ public class GUIComponent : MonoBehaviour
                                 if (this.tag == "Untagged")
                                 {
                                     audio.PlayOneShot(Camera.main.GetComponent<GUITitleScreen>().titleSound[1]);
-                                    mouseOver = TRUE;   // Cursor moved from one button to next. Play sound.
+                                    mouseOver = true;   // Cursor moved from one button to next. Play sound.
                                 }
                             }
 
                             else if (GUITitleScreen.optionsIsOpen && !(GUITitleScreen.popupIsOpen) && this.tag == "options_components")
                             {
                                 audio.PlayOneShot(Camera.main.GetComponent<GUITitleScreen>().titleSound[1]);
-                                mouseOver = TRUE;   // Cursor moved from one button to next. Play sound.
+                                mouseOver = true;   // Cursor moved from one button to next. Play sound.
                             }
                         }
                     }
@@ -335,14 +333,14 @@ public class GUIComponent : MonoBehaviour
 
                     if (!isContained)    // if not mouseover, no point in checking mouse clicks, but check mouseover.
                     {
-                        mouseOver = FALSE;
+                        mouseOver = false;
                     }
 
-                    else if (isContained == TRUE)
+                    else
                     {
                         if (!mouseOver)
                         {
-                            mouseOver = TRUE;   // Cursor moved from one button to next. Checkbox texture get hover effect here.
+                            mouseOver = true;   // Cursor moved from one button to next. Checkbox texture get hover effect here.
                         }
                     }
                 }
