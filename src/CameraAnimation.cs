@@ -29,11 +29,11 @@ public class CameraAnimation : MonoBehaviour {
 		{
 			//establish and deactivate the action camera gameobjects, one after another
 			actionCamera1 = GameObject.Find("ActionCamera1");
-			actionCamera1.gameObject.SetActive(false);
+			actionCamera1.SetActive(false);
 			actionCamera2 = GameObject.Find("ActionCamera2");
-			actionCamera2.gameObject.SetActive(false);
+			actionCamera2.SetActive(false);
 			actionCamera3 = GameObject.Find("ActionCamera3");
-			actionCamera3.gameObject.SetActive(false);
+			actionCamera3.SetActive(false);
 		}
 
 	}
