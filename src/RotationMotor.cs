@@ -70,7 +70,7 @@ public class RotationMotor : MonoBehaviour {
 		
 		//Initialize gameobjects:
 		initObj = gameObject.GetComponent<Init>();
-		player = (PlayerMove)GameObject.FindGameObjectWithTag("Player").GetComponent("PlayerMove");
+		player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerMove>();
 		playerObj = GameObject.FindGameObjectWithTag("Player");
 
 		//Save our orientation:
@@ -161,7 +161,7 @@ public class RotationMotor : MonoBehaviour {
 				{
 					// A step plays when the bob passes ±0.15; the flag and coroutine space steps
 					// by footSpeed.
-					if(viewBobZ > 0+0.15)
+					if(viewBobZ > 0.15)
 					{
 						if(soundFootsteps == true)
 						{
@@ -170,7 +170,7 @@ public class RotationMotor : MonoBehaviour {
 							StartCoroutine(FootStepSound());
 						}
 					}
-					else if(viewBobZ < 0-0.15)
+					else if(viewBobZ < -0.15)
 					{
 						if(soundFootsteps == true)
 						{
