@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class DoorDetectAndOpen : MonoBehaviour {
 	
-	private ObjectInteract objectInt;
+	private ObjectInteract objectInteract;
 	
 	public GameObject targetDoor;
 	public bool targetHit;
@@ -25,7 +25,7 @@ public class DoorDetectAndOpen : MonoBehaviour {
 	void Start () {
 		allDoors = new List<GameObject>();
 		allDrawers = new List<GameObject>();
-		objectInt = GetComponent<ObjectInteract>();
+		objectInteract = GetComponent<ObjectInteract>();
 	}
 
 	void Update () {
@@ -42,7 +42,7 @@ public class DoorDetectAndOpen : MonoBehaviour {
 		
 		// The ray is skipped while ObjectInteract has its own target, so the two interactions
 		// never both react.
-		if (Physics.Raycast(transform.position, transform.forward, out hit, rayCastHitDoor, layerMask) && !objectInt.targetHit)
+		if (Physics.Raycast(transform.position, transform.forward, out hit, rayCastHitDoor, layerMask) && !objectInteract.targetHit)
 		{
 			if(Application.isEditor)
 			{
@@ -61,9 +61,9 @@ public class DoorDetectAndOpen : MonoBehaviour {
 		{
 			if (hitTransform != null)
 			{	
-				HighlightableObject high = hitTransform.GetComponent<HighlightableObject>();
+				HighlightableObject highlight = hitTransform.GetComponent<HighlightableObject>();
 			
-				if (high != null)                                                        
+				if (highlight != null)                                                        
 				{
 					switch (hitTransform.tag)
 					{
@@ -74,7 +74,7 @@ public class DoorDetectAndOpen : MonoBehaviour {
 							break;							
 						//Unlocked door:
 						case "door_unlocked":
-							high.On(Color.yellow);
+							highlight.On(Color.yellow);
 							Init.showActionCursor = true;
 							Init.cursor = 1;
 							if(!doorHintShown)
@@ -87,21 +87,21 @@ public class DoorDetectAndOpen : MonoBehaviour {
 							
 						//Unlocked door (open):
 						case "door_unlocked_open":
-							high.On(Color.yellow);
+							highlight.On(Color.yellow);
 							Init.showActionCursor = true;
 							Init.cursor = 1;
 							break;
 							
 						//Locked door:
 						case "door_locked":
-							high.On(Color.red);
+							highlight.On(Color.red);
 							Init.showActionCursor = true;
 							Init.cursor = 1;
 							break;
 							
 						//Unlocked drawer:	
 						case "drawer":
-							high.On(Color.yellow);
+							highlight.On(Color.yellow);
 							Init.showActionCursor = true;
 							Init.cursor = 1;
 							if(!drawerHintShown)
@@ -113,7 +113,7 @@ public class DoorDetectAndOpen : MonoBehaviour {
 						
 						//Locked drawer:
 						case "drawer_locked":
-							high.On(Color.red);
+							highlight.On(Color.red);
 							Init.showActionCursor = true;
 							Init.cursor = 1;
 							break;
@@ -181,22 +181,22 @@ public class DoorDetectAndOpen : MonoBehaviour {
 			//Kitchen Area/Loot Room:
 			case "kitchen":
 				
-				GameObject[] allDoorObjects = GameObject.FindGameObjectsWithTag("door_unlocked");
-				for(int i = 0, length = allDoorObjects.Length; i < length; i++)
+				GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag("door_unlocked");
+				for(int i = 0, length = taggedObjects.Length; i < length; i++)
 				{
 					// Matched by name: doors must contain "cupboard", drawers "kitchen_drawer".
-					if(allDoorObjects[i].name.IndexOf("cupboard") >= 0)
+					if(taggedObjects[i].name.IndexOf("cupboard") >= 0)
 					{
-						allDoors.Add(allDoorObjects[i]);
+						allDoors.Add(taggedObjects[i]);
 					}
 				}
 				
-				allDoorObjects = GameObject.FindGameObjectsWithTag("drawer");
-				for(int i = 0, length = allDoorObjects.Length; i < length; i++)
+				taggedObjects = GameObject.FindGameObjectsWithTag("drawer");
+				for(int i = 0, length = taggedObjects.Length; i < length; i++)
 				{
-					if(allDoorObjects[i].name.IndexOf("kitchen_drawer") >= 0)
+					if(taggedObjects[i].name.IndexOf("kitchen_drawer") >= 0)
 					{
-						allDrawers.Add(allDoorObjects[i]);
+						allDrawers.Add(taggedObjects[i]);
 					}
 				}
 				
