@@ -99,8 +99,8 @@ public class EnvironmentThunder : MonoBehaviour
                 
                 // Get rid of annoying, weird and confusing shadows.
                 clap = false;
-                foreach (GameObject v in lightProjectors)
-                    v.GetComponent<Projector>().enabled = false;
+                foreach (GameObject projector in lightProjectors)
+                    projector.GetComponent<Projector>().enabled = false;
 
                 directionalLight.light.intensity = 0.45f; // Lower light, perfect for thunder.
             }
@@ -113,8 +113,8 @@ public class EnvironmentThunder : MonoBehaviour
 
                 // Let there be shadows.
                 clap = false;
-                foreach (GameObject v in lightProjectors)
-                    v.GetComponent<Projector>().enabled = true;
+                foreach (GameObject projector in lightProjectors)
+                    projector.GetComponent<Projector>().enabled = true;
 
                 directionalLight.light.intensity = 0.85f; // Reset light intensity.
             }
@@ -130,8 +130,8 @@ public class EnvironmentThunder : MonoBehaviour
             // until the next burst.
             currentColor = Camera.main.backgroundColor = normalColor;
 
-            foreach (GameObject v in lightProjectors)
-                v.GetComponent<Projector>().enabled = false;
+            foreach (GameObject projector in lightProjectors)
+                projector.GetComponent<Projector>().enabled = false;
 
             directionalLight.light.intensity = 0.45f;
 
