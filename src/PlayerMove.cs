@@ -194,7 +194,7 @@ public class PlayerMove : MonoBehaviour {
 		canSprint = true;
 	}
 	
-	public void SitDown(float sitting){
+	public void SitDown(float sittingSpeed){
 			
 		if(isLookingAt){
 			Camera.mainCamera.transform.LookAt(GameObject.Find("my_screen").transform);
@@ -202,9 +202,9 @@ public class PlayerMove : MonoBehaviour {
 		}
 		isSeatedInChair = true;
 		controller.detectCollisions = false;
-		// Moves part of the way to the chair each call, scaled by deltaTime and sitting; the seat
-		// is 0.35 below standing height.
-		transform.position = Vector3.Lerp(transform.position, new Vector3(myChair.transform.position.x, myY-0.35f, myChair.transform.position.z), Time.deltaTime * sitting);
+		// Moves part of the way to the chair each call, scaled by deltaTime and sittingSpeed; the
+		// seat is 0.35 below standing height.
+		transform.position = Vector3.Lerp(transform.position, new Vector3(myChair.transform.position.x, myY-0.35f, myChair.transform.position.z), Time.deltaTime * sittingSpeed);
 		if(!sitHintShown){
 			Camera.main.GetComponent<Init>().ShowHints(4);
 			sitHintShown = true;
