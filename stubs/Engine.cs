@@ -36,6 +36,7 @@ namespace UnityEngine
 			quit = false;
 			Input.held.Clear();
 			Input.mouseX = Input.mouseY = 0f;
+			pointer = new Vector2(0f, 0f);
 			Load(level);
 		}
 
