@@ -2,13 +2,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Office level: jobs J8 to J24. Things stand around the player; Turn aims at them.
+/// Office level. Things stand around the player; Turn aims at them.
 public class OfficeTests : GameTest
 {
 	static float Yaw(string name) { return Obj(name).transform.eulerAngles.y; }
 
 	[Fact]
-	public void J8_PhoneThenIntro()
+	public void PhoneThenIntro()
 	{
 		Start("office2");
 		Do("wait 1");
@@ -34,7 +34,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J9_SequenceEndOpensHowToPlayOnce()
+	public void SequenceEndOpensHowToPlayOnce()
 	{
 		Start("office2");
 		Do("wait 16", "set Init.scenario 1");
@@ -53,7 +53,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J10_WalkAndSprint()
+	public void WalkAndSprint()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1", "hold w", "wait 1", "release w");
@@ -82,7 +82,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J11_MouseLookHeadBobAndFootsteps()
+	public void MouseLookHeadBobAndFootsteps()
 	{
 		Start("office2", "invert_y=1", true);
 		Do("wait 0.1", "mouse 1 0", "wait 0.2", "mouse 0 1", "wait 1", "mouse 0 0", "wait 0.02");
@@ -97,7 +97,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J12_DoorsHighlightOpenCloseAndLockedSound()
+	public void DoorsHighlightOpenCloseAndLockedSound()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1");
@@ -122,7 +122,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J13_DrawersSlideOutAndInIgnoringClicksWhileMoving()
+	public void DrawersSlideOutAndInIgnoringClicksWhileMoving()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1");
@@ -142,7 +142,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J14_KitchenBurstOpensAllThenResetsDoors()
+	public void KitchenBurstOpensAllThenResetsDoors()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1", "send \"Main Camera\" OpenAll kitchen", "wait 0.1");
@@ -159,7 +159,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J15_ChairSitsAndSpaceStandsUp()
+	public void ChairSitsAndSpaceStandsUp()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1");
@@ -178,7 +178,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J16_WidowInViewOnceSheHasAppeared()
+	public void WidowInViewOnceSheHasAppeared()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1");
@@ -195,7 +195,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J17_ThunderFlickersThenLeavesTheSceneDark()
+	public void ThunderFlickersThenLeavesTheSceneDark()
 	{
 		Start("office2", "", true);
 		while (Heard("sound Thunder thunder_") == 0) Engine.Frame();
@@ -219,7 +219,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J18_WaterCoolerPuffsWithoutReplayingItsSound()
+	public void WaterCoolerPuffsWithoutReplayingItsSound()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1");
@@ -236,7 +236,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J19_PrinterPaperSlidesOutAndBends()
+	public void PrinterPaperSlidesOutAndBends()
 	{
 		Start("office2", "", true);
 		Do("wait 0.02");
@@ -247,7 +247,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J20_LightBeamFacesTheCameraAndFades()
+	public void LightBeamFacesTheCameraAndFades()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1");
@@ -259,7 +259,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J21_FearMeterRisesWithMovementAndDrainsWhenStill()
+	public void FearMeterRisesWithMovementAndDrainsWhenStill()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1", "mouse 1 1", "wait 12");
@@ -278,7 +278,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J22_ArmClipEndsTheSequenceAndSwitchesArmsOff()
+	public void ArmClipEndsTheSequenceAndSwitchesArmsOff()
 	{
 		Start("office2");
 		Do("wait 15.1", "set ArmsAnimations.anmIndex 1", "wait 1");
@@ -293,7 +293,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J23_ActionCameraCloseUpAndHandBack()
+	public void ActionCameraCloseUpAndHandBack()
 	{
 		Start("office2", "ssao=1", true);
 		Do("wait 0.1", "active ActionCamera1 on", "set Init.scenario 12", "set Init.animationSequence true", "wait 0.1");
@@ -312,7 +312,7 @@ public class OfficeTests : GameTest
 	}
 
 	[Fact]
-	public void J24_CursorShowsActionOnlyWhileAimingAtSomething()
+	public void CursorShowsActionOnlyWhileAimingAtSomething()
 	{
 		Start("office2", "", true);
 		Do("wait 0.1");

@@ -2,13 +2,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Title level: jobs J1 to J7. Menu buttons sit at x 51 to 256, from y 269 down 77 apiece.
+/// Title level. Menu buttons sit at x 51 to 256, from y 269 down 77 apiece.
 public class TitleTests : GameTest
 {
 	const string NewGame = "click 150 292", LoadGame = "click 150 369", Options = "click 150 446", Credits = "click 150 522";
 
 	[Fact]
-	public void J1_TitleOpensWithLogosMusicAndMenu()
+	public void TitleOpensWithLogosMusicAndMenu()
 	{
 		Start("title");
 		Do("wait 1");
@@ -33,7 +33,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void J2_HoverShowsTextureAndPlaysSoundOnce()
+	public void HoverShowsTextureAndPlaysSoundOnce()
 	{
 		Start("title");
 		Do("point 150 292", "wait 0.5");
@@ -42,7 +42,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void J3_NewGameFadesAndLoadsOffice()
+	public void NewGameFadesAndLoadsOffice()
 	{
 		Start("title");
 		Do("wait 0.1", NewGame, "wait 1");
@@ -57,7 +57,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void J4_OptionsAreSavedAndReachTheOffice()
+	public void OptionsAreSavedAndReachTheOffice()
 	{
 		Start("title");
 		Do("wait 0.1", Options, "wait 0.1");
@@ -86,7 +86,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void J5_LoadGameWithoutASave()
+	public void LoadGameWithoutASave()
 	{
 		Start("title");
 		Do("wait 0.1", LoadGame, "wait 0.1");
@@ -96,7 +96,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void J5_LoadGameWithASave()
+	public void LoadGameWithASave()
 	{
 		Start("title", "Scenario=3");
 		Do("wait 0.1", LoadGame, "wait 0.1");
@@ -112,7 +112,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void J6_CreditsAndNotImplementedPopups()
+	public void CreditsAndNotImplementedPopups()
 	{
 		Start("title");
 		Do("wait 0.1", Credits, "wait 0.1");
@@ -129,7 +129,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void J7_Quit()
+	public void Quit()
 	{
 		Start("title");
 		Do("wait 0.1", "click 150 599");
