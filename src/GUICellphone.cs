@@ -13,11 +13,6 @@ public class GUICellphone : MonoBehaviour
     public GUIStyle notificationStyle;
     public int audioShots;
 
-    // For better overview.
-    private float horizontalRatio;
-    private float verticalRatio;
-    private Vector3 pos, scale;
-
     void Start()
     {
         if(Init.hasLoadedGame)

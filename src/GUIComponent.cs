@@ -23,7 +23,6 @@ public class GUIComponent : MonoBehaviour
 
     private Event e;
     private bool mouseOver;
-    private bool canClick;
     public GameObject[] optionsComponents;
 
     // calculate resolution dynamically.
