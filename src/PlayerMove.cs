@@ -137,7 +137,7 @@ public class PlayerMove : MonoBehaviour {
 				movement = Vector3.forward;
 			 	if(Input.GetKey(KeyCode.D))
 				{
-					movement2 = -Vector3.left;
+					movement2 = Vector3.right;
 				}
 			} 
 	 
@@ -151,7 +151,7 @@ public class PlayerMove : MonoBehaviour {
 				movement = Vector3.back;
 				if(Input.GetKey(KeyCode.D))
 				{
-					movement2 = -Vector3.left;
+					movement2 = Vector3.right;
 				}
 			} 
 	 
@@ -171,7 +171,7 @@ public class PlayerMove : MonoBehaviour {
 	 
 			if(Input.GetKey(KeyCode.D) && movement2 == Vector3.zero)
 			{
-				movement = -Vector3.left;
+				movement = Vector3.right;
 			} 
 	 
 			movement = transform.TransformDirection(movement + movement2);
