@@ -74,7 +74,7 @@ namespace UnityEngine
 		public static int GetQualityLevel() { return level; }
 		public static void IncreaseLevel() { Set(level + 1); }
 		public static void DecreaseLevel() { Set(level - 1); }
-		static void Set(int l) { level = (int)Mathf.Clamp(l, 0, names.Length - 1); Engine.Trace("quality " + names[level]); }
+		static void Set(int newLevel) { level = System.Math.Clamp(newLevel, 0, names.Length - 1); Engine.Trace("quality " + names[level]); }
 	}
 
 	public static class PlayerPrefs
